@@ -1,0 +1,29 @@
+/// <summary>
+/// Filled from ClientSettings/AdsSettings.json; the Facebook interval and cache count can later be
+/// replaced by server values.
+/// </summary>
+public class AdsSettings
+{
+    public BannerAdPositionType BannerAdPositionType;
+    public string AndroidAdmobBannerAdId;
+    public string IosAdmobBannerAdId;
+    public string AndroidAdmobInterstitialsAdId;
+    public string IosAdmobInterstitialsAdId;
+    public string AndroidAdmobRewardAdId;
+    public string IosAdmobRewardAdId;
+    public string AndroidTapjoySdkKey;
+    public string IosTapjoySdkKey;
+    public string AndroidTapjoyPlacementName;
+    public string IosTapjoyPlacementName;
+    public string AndroidFacebookNativeAdPlacementId;
+    public string IosFacebookNativeAdPlacementId;
+    public float FacebookNativeAdRefreshInterval;
+    public float FacebookNativeAdFailRefreshInterval;
+    public int FacebookNativeAdCacheCount;
+    public float FacebookNativeAdMaximumRefreshInterval;
+    public string AndroidVungleId;
+    public string IosVungleId;
+    public string AndroidVungleRewardAdId;
+    public string IosVungleRewardAdId;
+    public string OguryApiKey;
+}

@@ -1,0 +1,461 @@
+using UnityEngine;
+
+/// <summary>
+/// BG_13 씬의 Enum 타입입니다. 모듈, 슬롯, 애니메이션, 텍스트, 컬러 등이 포함되어 있습니다.
+/// </summary>
+public enum G_BG_13 {
+	//MODULE(10000)
+	//SLOT(30000)
+	//TEXT(50000)
+	//COLOR(60000)
+	BG_13__ANI_NEAR = 40001,
+	/// <summary>
+	/// Animations use the 40000 band, which the header comments leave out. The _sort and _backcolor
+	/// values lie far outside all bands, repeat unchanged in every BG scene enum, and still fit in
+	/// int.
+	/// </summary>
+	BG_13__SCRIPT_sort = 1212291549,
+	BG_13__SCRIPT_backcolor = 144731941,
+}
+
+/// <summary>
+/// BG_13_1 씬의 Enum 타입입니다. 모듈, 슬롯, 애니메이션, 텍스트, 컬러 등이 포함되어 있습니다.
+/// </summary>
+public enum G_BG_13_1 {
+	//MODULE(10000)
+	//SLOT(30000)
+	//TEXT(50000)
+	//COLOR(60000)
+	BG_13_1__ANI_NEAR = 40001,
+	/// <summary>
+	/// Same pair of values as G_BG_13; these are separate enum types, so equal numbers do not
+	/// collide.
+	/// </summary>
+	BG_13_1__SCRIPT_sort = 1212291549,
+	BG_13_1__SCRIPT_backcolor = 144731941,
+}
+
+/// <summary>
+/// BG_15 씬의 Enum 타입입니다. 모듈, 슬롯, 애니메이션, 텍스트, 컬러 등이 포함되어 있습니다.
+/// </summary>
+public enum G_BG_15 {
+	//MODULE(10000)
+	//SLOT(30000)
+	//TEXT(50000)
+	//COLOR(60000)
+	BG_15__ANI_NEAR = 40001,
+	BG_15__SCRIPT_sort = 1212291549,
+	BG_15__SCRIPT_backcolor = 144731941,
+}
+
+/// <summary>
+/// BG_16 씬의 Enum 타입입니다. 모듈, 슬롯, 애니메이션, 텍스트, 컬러 등이 포함되어 있습니다.
+/// </summary>
+public enum G_BG_16 {
+	//MODULE(10000)
+	BG_16__MODULE_BG_16_1 = 10019,
+	//SLOT(30000)
+	//TEXT(50000)
+	//COLOR(60000)
+	BG_16__ANI_NEAR = 40001,
+	BG_16__SCRIPT_sort = 1212291549,
+	BG_16__SCRIPT_backcolor = 144731941,
+}
+
+/// <summary>
+/// BG_17 씬의 Enum 타입입니다. 모듈, 슬롯, 애니메이션, 텍스트, 컬러 등이 포함되어 있습니다.
+/// </summary>
+public enum G_BG_17 {
+	//MODULE(10000)
+	//SLOT(30000)
+	//TEXT(50000)
+	//COLOR(60000)
+	BG_17__ANI_NEAR = 40001,
+	BG_17__SCRIPT_sort = 1212291549,
+	BG_17__SCRIPT_backcolor = 144731941,
+}
+
+/// <summary>
+/// CI 씬의 Enum 타입입니다. 모듈, 슬롯, 애니메이션, 텍스트, 컬러 등이 포함되어 있습니다.
+/// </summary>
+public enum G_CI {
+	//MODULE(10000)
+	CI__MODULE_D1 = 10021,
+	/// <summary>
+	/// Modules D1 through G11 run without a gap from 10021 to 10031.
+	/// </summary>
+	CI__MODULE_I2 = 10022,
+	CI__MODULE_G3 = 10023,
+	CI__MODULE_I4 = 10024,
+	CI__MODULE_T5 = 10025,
+	CI__MODULE_A6 = 10026,
+	CI__MODULE_L7 = 10027,
+	CI__MODULE_F8 = 10028,
+	CI__MODULE_R9 = 10029,
+	CI__MODULE_O10 = 10030,
+	CI__MODULE_G11 = 10031,
+	//SLOT(30000)
+	CI__SLOT_FROG1 = 30001,
+	CI__SLOT_FROG2 = 30002,
+	CI__SLOT_FROG3 = 30003,
+	//TEXT(50000)
+	//COLOR(60000)
+	CI__ANI_CI = 40001,
+	/// <summary>
+	/// Declared out of numeric order: DOUBLE is 40003 and FULL 40002. Values are explicit, so
+	/// reordering lines changes nothing.
+	/// </summary>
+	CI__ANI_CI_DOUBLE = 40003,
+	CI__ANI_CI_FULL = 40002,
+}
+
+/// <summary>
+/// DEAD_BALL 씬의 Enum 타입입니다. 모듈, 슬롯, 애니메이션, 텍스트, 컬러 등이 포함되어 있습니다.
+/// </summary>
+public enum G_DEAD_BALL {
+	//MODULE(10000)
+	DEAD_BALL__MODULE_BALL_DEAD_1 = 10001,
+	//SLOT(30000)
+	//TEXT(50000)
+	//COLOR(60000)
+}
+
+/// <summary>
+/// EYECATCH 씬의 Enum 타입입니다. 모듈, 슬롯, 애니메이션, 텍스트, 컬러 등이 포함되어 있습니다.
+/// </summary>
+public enum G_EYECATCH {
+	//MODULE(10000)
+	//SLOT(30000)
+	//TEXT(50000)
+	//COLOR(60000)
+	EYECATCH__ANI_OUT = 40001,
+	/// <summary>
+	/// OUT and IN alternate, OUT 40001 and IN 40002, and the GG pair repeats this at 40003 and
+	/// 40004.
+	/// </summary>
+	EYECATCH__ANI_IN = 40002,
+	EYECATCH__ANI_OUT_GG = 40003,
+	EYECATCH__ANI_IN_GG = 40004,
+}
+
+/// <summary>
+/// GACHA 씬의 Enum 타입입니다. 모듈, 슬롯, 애니메이션, 텍스트, 컬러 등이 포함되어 있습니다.
+/// </summary>
+public enum G_GACHA {
+	//MODULE(10000)
+	GACHA__MODULE_GAUGE_20_TL = 10030,
+	/// <summary>
+	/// The nine gauge modules run 10030 to 10038 in the order TL, TC, TR, CL, CC, CR, BL, BC, BR.
+	/// </summary>
+	GACHA__MODULE_GAUGE_20_TC = 10031,
+	GACHA__MODULE_GAUGE_20_TR = 10032,
+	GACHA__MODULE_GAUGE_20_CL = 10033,
+	GACHA__MODULE_GAUGE_20_CC = 10034,
+	GACHA__MODULE_GAUGE_20_CR = 10035,
+	GACHA__MODULE_GAUGE_20_BL = 10036,
+	GACHA__MODULE_GAUGE_20_BC = 10037,
+	GACHA__MODULE_GAUGE_20_BR = 10038,
+	//SLOT(30000)
+	//TEXT(50000)
+	//COLOR(60000)
+	GACHA__ANI_GACHA_ANI_START = 40004,
+	GACHA__ANI_GACHA_ANI_LOOP = 40007,
+	GACHA__ANI_GACHA_ANI_END = 40008,
+	GACHA__ANI_TIME_BOX_READY = 40009,
+	GACHA__ANI_TIME_BOX_OPENED = 40010,
+	/// <summary>
+	/// PER_BOX (40012) is declared before GAGE (40011); 40005 and 40006 have no member.
+	/// </summary>
+	GACHA__ANI_PER_BOX = 40012,
+	GACHA__ANI_GAGE = 40011,
+}
+
+/// <summary>
+/// GAME_UI 씬의 Enum 타입입니다. 모듈, 슬롯, 애니메이션, 텍스트, 컬러 등이 포함되어 있습니다.
+/// </summary>
+public enum G_GAME_UI {
+	//MODULE(10000)
+	GAME_UI__MODULE_OBJ23_2 = 10014,
+	GAME_UI__MODULE_OBJ23_3 = 10015,
+	GAME_UI__MODULE_OBJ23_4 = 10016,
+	GAME_UI__MODULE_OBJ23_5 = 10017,
+	GAME_UI__MODULE_SMOKE_01 = 10018,
+	GAME_UI__MODULE_SMOKE_02 = 10019,
+	GAME_UI__MODULE_SMOKE_03 = 10020,
+	GAME_UI__MODULE_BOOST1 = 10053,
+	GAME_UI__MODULE_BOOST2 = 10054,
+	GAME_UI__MODULE_BOOST3 = 10055,
+	GAME_UI__MODULE_RUBY = 10056,
+	GAME_UI__MODULE_EFF = 10125,
+	GAME_UI__MODULE_STAR = 10135,
+	GAME_UI__MODULE_LINE = 10136,
+	/// <summary>
+	/// BLOCK1_5 through BLOCK46_50 run without a gap from 10138 to 10147; BLOCK_15 sits apart at
+	/// 10160.
+	/// </summary>
+	GAME_UI__MODULE_BLOCK1_5 = 10138,
+	GAME_UI__MODULE_BLOCK6_10 = 10139,
+	GAME_UI__MODULE_BLOCK11_15 = 10140,
+	GAME_UI__MODULE_BLOCK16_20 = 10141,
+	GAME_UI__MODULE_BLOCK21_25 = 10142,
+	GAME_UI__MODULE_BLOCK26_30 = 10143,
+	GAME_UI__MODULE_BLOCK31_35 = 10144,
+	GAME_UI__MODULE_BLOCK36_40 = 10145,
+	GAME_UI__MODULE_BLOCK41_45 = 10146,
+	GAME_UI__MODULE_BLOCK46_50 = 10147,
+	GAME_UI__MODULE_BLOCK_15 = 10160,
+	GAME_UI__MODULE_BIGSTAR = 10162,
+	GAME_UI__MODULE_GASOLINE_1 = 10164,
+	GAME_UI__MODULE_GASOLINE_2 = 10176,
+	GAME_UI__MODULE_WIND = 10177,
+	GAME_UI__MODULE_HIT_1 = 10178,
+	GAME_UI__MODULE_HIT_2 = 10179,
+	GAME_UI__MODULE_HIT_3 = 10180,
+	GAME_UI__MODULE_ITEM_STAR_01 = 10185,
+	GAME_UI__MODULE_ITEM_BACK = 10187,
+	GAME_UI__MODULE_MINERAL = 10189,
+	GAME_UI__MODULE_BREAK_01 = 10190,
+	GAME_UI__MODULE_BREAK_02 = 10191,
+	GAME_UI__MODULE_ITEM_01 = 10192,
+	GAME_UI__MODULE_ITEM_02 = 10193,
+	GAME_UI__MODULE_ITEM_03 = 10194,
+	GAME_UI__MODULE_BUSTER_BIG = 10195,
+	GAME_UI__MODULE_BLAST_01 = 10196,
+	GAME_UI__MODULE_BLAST_02 = 10197,
+	GAME_UI__MODULE_BLAST_03 = 10198,
+	GAME_UI__MODULE_BLAST_04 = 10199,
+	GAME_UI__MODULE_BLAST_05 = 10200,
+	GAME_UI__MODULE_BLAST_06 = 10201,
+	GAME_UI__MODULE_BLAST_07 = 10202,
+	GAME_UI__MODULE_BLAST_08 = 10203,
+	GAME_UI__MODULE_BLAST_09 = 10204,
+	GAME_UI__MODULE_BLAST_10 = 10205,
+	GAME_UI__MODULE_BLAST_11 = 10206,
+	GAME_UI__MODULE_WIND_BUSTER = 10207,
+	GAME_UI__MODULE_SPECIAL_A06 = 10208,
+	GAME_UI__MODULE_MISSILE_1 = 10209,
+	GAME_UI__MODULE_DRILL_01_1 = 10210,
+	GAME_UI__MODULE_DRILL_02_1 = 10211,
+	GAME_UI__MODULE_DRILL_04_1 = 10212,
+	GAME_UI__MODULE_DRILL_05_1 = 10213,
+	GAME_UI__MODULE_DRILL_07_1 = 10214,
+	GAME_UI__MODULE_DRILL_08_1 = 10215,
+	GAME_UI__MODULE_DRILL_09_1 = 10216,
+	GAME_UI__MODULE_DRILL_11_1 = 10217,
+	GAME_UI__MODULE_DRILL_12_1 = 10218,
+	GAME_UI__MODULE_DRILL_19_1 = 10219,
+	GAME_UI__MODULE_DRILL_20_1 = 10220,
+	GAME_UI__MODULE_DRILL_22_1 = 10221,
+	GAME_UI__MODULE_LASER = 10222,
+	GAME_UI__MODULE_CRITICAL_01 = 10223,
+	/// <summary>
+	/// Digits are contiguous, so NUM_0 plus d gives digit d, for example 7 gives 10231. Keep all
+	/// ten adjacent.
+	/// </summary>
+	GAME_UI__MODULE_NUM_0 = 10224,
+	GAME_UI__MODULE_NUM_1 = 10225,
+	GAME_UI__MODULE_NUM_2 = 10226,
+	GAME_UI__MODULE_NUM_3 = 10227,
+	GAME_UI__MODULE_NUM_4 = 10228,
+	GAME_UI__MODULE_NUM_5 = 10229,
+	GAME_UI__MODULE_NUM_6 = 10230,
+	GAME_UI__MODULE_NUM_7 = 10231,
+	GAME_UI__MODULE_NUM_8 = 10232,
+	GAME_UI__MODULE_NUM_9 = 10233,
+	GAME_UI__MODULE_GASOLINE_3 = 10234,
+	GAME_UI__MODULE_MINERAL_1 = 10235,
+	/// <summary>
+	/// STAR_01 to STAR_06 run 10237 to 10242; 10236 has no member.
+	/// </summary>
+	GAME_UI__MODULE_STAR_01 = 10237,
+	GAME_UI__MODULE_STAR_02 = 10238,
+	GAME_UI__MODULE_STAR_03 = 10239,
+	GAME_UI__MODULE_STAR_04 = 10240,
+	GAME_UI__MODULE_STAR_05 = 10241,
+	GAME_UI__MODULE_STAR_06 = 10242,
+	GAME_UI__MODULE_BLOCK_18 = 10243,
+	GAME_UI__MODULE_TEXT_READY = 10244,
+	GAME_UI__MODULE_TEXT_START = 10245,
+	//SLOT(30000)
+	GAME_UI__SLOT_TIME0 = 30001,
+	GAME_UI__SLOT_START_BOOSTER1 = 30002,
+	//TEXT(50000)
+	//COLOR(60000)
+	GAME_UI__ANI_STAR = 40012,
+	GAME_UI__ANI_STAR_0 = 40015,
+	GAME_UI__ANI_BBONG = 40016,
+	GAME_UI__ANI_CRASH = 40017,
+	GAME_UI__ANI_STARFALL = 40018,
+	GAME_UI__ANI_SHIP_BOOSTER = 40019,
+	GAME_UI__ANI_BACK = 40028,
+	GAME_UI__ANI_LINE = 40029,
+	GAME_UI__ANI_MISSILE_EFFECT = 40030,
+	/// <summary>
+	/// Each ANI_BLOCK value equals its BLOCK module value plus 29893, for example 10138 and 40031;
+	/// BLOCK_15 keeps the same gap, 10160 and 40053.
+	/// </summary>
+	GAME_UI__ANI_BLOCK1_5 = 40031,
+	GAME_UI__ANI_BLOCK6_10 = 40032,
+	GAME_UI__ANI_BLOCK11_15 = 40033,
+	GAME_UI__ANI_BLOCK16_20 = 40034,
+	GAME_UI__ANI_BLOCK21_25 = 40035,
+	GAME_UI__ANI_BLOCK26_30 = 40036,
+	GAME_UI__ANI_BLOCK31_35 = 40037,
+	GAME_UI__ANI_BLOCK36_40 = 40038,
+	GAME_UI__ANI_BLOCK41_45 = 40039,
+	GAME_UI__ANI_BLOCK46_50 = 40040,
+	/// <summary>
+	/// BLOCK_15 (40053) is declared before SHIP01 to SHIP12, which run 40041 to 40052.
+	/// </summary>
+	GAME_UI__ANI_BLOCK_15 = 40053,
+	GAME_UI__ANI_SHIP01 = 40041,
+	GAME_UI__ANI_SHIP02 = 40042,
+	GAME_UI__ANI_SHIP03 = 40043,
+	GAME_UI__ANI_SHIP04 = 40044,
+	GAME_UI__ANI_SHIP05 = 40045,
+	GAME_UI__ANI_SHIP06 = 40046,
+	GAME_UI__ANI_SHIP07 = 40047,
+	GAME_UI__ANI_SHIP08 = 40048,
+	GAME_UI__ANI_SHIP09 = 40049,
+	GAME_UI__ANI_SHIP10 = 40050,
+	GAME_UI__ANI_SHIP11 = 40051,
+	GAME_UI__ANI_SHIP12 = 40052,
+	GAME_UI__ANI_ITEM_STARPARTY = 40054,
+	GAME_UI__ANI_BIGSTAR = 40055,
+	GAME_UI__ANI_GOLD_ORE = 40056,
+	GAME_UI__ANI_SHIP_TAIL = 40057,
+	GAME_UI__ANI_NUM_HOPE = 40059,
+	GAME_UI__ANI_WIND_1 = 40060,
+	GAME_UI__ANI_ITEM_MISSILE = 40062,
+	GAME_UI__ANI_ITEM_BOOSTER = 40063,
+	GAME_UI__ANI_DESTROY_WALL1 = 40066,
+	GAME_UI__ANI_DESTROY_WALL2 = 40067,
+	GAME_UI__ANI_USE_BOOSTER_STAR20 = 40068,
+	GAME_UI__ANI_SHIP_DESTROY = 40069,
+	GAME_UI__ANI_STAR_GAIN = 40071,
+	GAME_UI__ANI_SHIP_CRITICAL1 = 40075,
+	GAME_UI__ANI_SHIP_CRITICAL2 = 40076,
+	GAME_UI__ANI_SHIP_CRITICAL3 = 40077,
+	GAME_UI__ANI_SHIP_CRITICAL4 = 40078,
+	GAME_UI__ANI_HIT = 40079,
+	GAME_UI__ANI_STARTING_ANIMATION = 40083,
+	GAME_UI__ANI_FRAME_TEST = 40084,
+}
+
+/// <summary>
+/// LOADING 씬의 Enum 타입입니다. 모듈, 슬롯, 애니메이션, 텍스트, 컬러 등이 포함되어 있습니다.
+/// </summary>
+public enum G_LOADING {
+	//MODULE(10000)
+	//SLOT(30000)
+	//TEXT(50000)
+	//COLOR(60000)
+	LOADING__ANI_FLOWER_LOADING = 40001,
+	LOADING__ANI_FLOWER_LOADING_W = 40002,
+	LOADING__ANI_FLOWER_LOADING_Q = 40003,
+}
+
+/// <summary>
+/// MONEY 씬의 Enum 타입입니다. 모듈, 슬롯, 애니메이션, 텍스트, 컬러 등이 포함되어 있습니다.
+/// </summary>
+public enum G_MONEY {
+	//MODULE(10000)
+	MONEY__MODULE_RUBY = 10010,
+	MONEY__MODULE_COIN = 10011,
+	MONEY__MODULE_FAME = 10012,
+	//SLOT(30000)
+	//TEXT(50000)
+	//COLOR(60000)
+	MONEY__ANI_RUBY = 40001,
+	MONEY__ANI_GOLD = 40002,
+	MONEY__ANI_HEART = 40003,
+	MONEY__ANI_HEART_TIME = 40004,
+	MONEY__ANI_RUBY_STOP = 40005,
+}
+
+/// <summary>
+/// PVP 씬의 Enum 타입입니다. 모듈, 슬롯, 애니메이션, 텍스트, 컬러 등이 포함되어 있습니다.
+/// </summary>
+public enum G_PVP {
+	//MODULE(10000)
+	PVP__MODULE_FIND = 10001,
+	PVP__MODULE_HAT_T = 10002,
+	PVP__MODULE_HAT_B = 10003,
+	/// <summary>
+	/// Face values are declared out of order; by value they run ANGRY 10004, HI 10005, RELIEF
+	/// 10006, SCARY 10007, SAD 10008, BOO 10009.
+	/// </summary>
+	PVP__MODULE_FACE_HI = 10005,
+	PVP__MODULE_FACE_BOO = 10009,
+	PVP__MODULE_FACE_SCARY = 10007,
+	PVP__MODULE_FACE_RELIEF = 10006,
+	PVP__MODULE_FACE_ANGRY = 10004,
+	PVP__MODULE_FACE_SAD = 10008,
+	//SLOT(30000)
+	//TEXT(50000)
+	//COLOR(60000)
+	PVP__ANI_FINDING = 40001,
+	PVP__ANI_ICON_P = 40002,
+	/// <summary>
+	/// EMOTICON_0 to EMOTICON_5 run 40003 to 40008, so EMOTICON_0 plus n gives emoticon n.
+	/// </summary>
+	PVP__ANI_EMOTICON_0 = 40003,
+	PVP__ANI_EMOTICON_1 = 40004,
+	PVP__ANI_EMOTICON_2 = 40005,
+	PVP__ANI_EMOTICON_3 = 40006,
+	PVP__ANI_EMOTICON_4 = 40007,
+	PVP__ANI_EMOTICON_5 = 40008,
+}
+
+/// <summary>
+/// TITLE 씬의 Enum 타입입니다. 모듈, 슬롯, 애니메이션, 텍스트, 컬러 등이 포함되어 있습니다.
+/// </summary>
+public enum G_TITLE {
+	//MODULE(10000)
+	//SLOT(30000)
+	//TEXT(50000)
+	//COLOR(60000)
+	TITLE__ANI_TITLE_START = 40001,
+	/// <summary>
+	/// 40003 has no member between TITLE_LOOP and BACK_LOOP.
+	/// </summary>
+	TITLE__ANI_TITLE_LOOP = 40002,
+	TITLE__ANI_BACK_LOOP = 40004,
+	TITLE__ANI_BACK_LOOP_2 = 40005,
+}
+
+/// <summary>
+/// TUTO 씬의 Enum 타입입니다. 모듈, 슬롯, 애니메이션, 텍스트, 컬러 등이 포함되어 있습니다.
+/// </summary>
+public enum G_TUTO {
+	//MODULE(10000)
+	TUTO__MODULE_ICON_HAND_1 = 10001,
+	TUTO__MODULE_ICON_HAND_2 = 10002,
+	/// <summary>
+	/// ARROW_1, ARROW_2 and ARROW are 10004 to 10006; 10003 has no member.
+	/// </summary>
+	TUTO__MODULE_ICON_ARROW_1 = 10004,
+	TUTO__MODULE_ICON_ARROW_2 = 10005,
+	TUTO__MODULE_ICON_ARROW = 10006,
+	//SLOT(30000)
+	//TEXT(50000)
+	//COLOR(60000)
+}
+
+/// <summary>
+/// TUTORIAL 씬의 Enum 타입입니다. 모듈, 슬롯, 애니메이션, 텍스트, 컬러 등이 포함되어 있습니다.
+/// </summary>
+public enum G_TUTORIAL {
+	//MODULE(10000)
+	TUTORIAL__MODULE_TIP = 10145,
+	/// <summary>
+	/// B11_FACE (10045) is declared after TIP (10145); the numbers do not follow line order.
+	/// </summary>
+	TUTORIAL__MODULE_B11_FACE = 10045,
+	//SLOT(30000)
+	//TEXT(50000)
+	//COLOR(60000)
+	TUTORIAL__ANI_HELP_0 = 40001,
+	TUTORIAL__ANI_HELP_1 = 40002,
+	TUTORIAL__ANI_HELP_2 = 40003,
+}
