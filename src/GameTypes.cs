@@ -7,6 +7,13 @@ public enum PublisherType
     Pelnono = 2,
     Lanlarel = 3,
     Selvavo = 4,
+    Linevungle = 5,
+}
+
+public enum BuildType
+{
+    Test,
+    Live,
 }
 
 /// <summary>

@@ -1,0 +1,10 @@
+/// <summary>
+/// Named only by IAuthBase.
+/// </summary>
+public class SocialInfo
+{
+}
+
+public class AuthResult
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// AdsManager only creates it.
+/// </summary>
+public class CustomOguryAd
+{
+}
