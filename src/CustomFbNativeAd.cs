@@ -10,8 +10,7 @@ using UnityEngine;
 public class CustomFbNativeAd
 {
     private readonly List<NativeAd> _loadedAds = new List<NativeAd>();
-
-    public bool IsInitialized { get; private set; }
+    private bool _isInitialized;
 
     public int LoadedAdCount
     {
@@ -20,12 +19,12 @@ public class CustomFbNativeAd
 
     public void Init()
     {
-        if (IsInitialized)
+        if (_isInitialized)
         {
             return;
         }
 
-        IsInitialized = true;
+        _isInitialized = true;
         G.Ads.StartCoroutine(ProcessLoad());
     }
 
