@@ -28,6 +28,7 @@ public static class Program
 
             Console.WriteLine("Facebook native ads from the server: refresh every {0} s, cache {1}",
                 G.AdsSettings.FacebookNativeAdRefreshInterval, G.AdsSettings.FacebookNativeAdCacheCount);
+            Engine.Quit();
         }
         return 0;
     }

@@ -63,6 +63,9 @@ public class AdsTests
         try
         {
             Assert.Equal(0, PlayerPrefs.GetInt("InterstitialEnabled", 1));
+            Engine.Quit();
+            PlayerPrefs.FilePath = PlayerPrefs.FilePath;
+            Assert.Equal(0, PlayerPrefs.GetInt("InterstitialEnabled", 1));
             G.Ads.InterstitialAd.Show("switched_off");
             Host.Frames(2);
         }

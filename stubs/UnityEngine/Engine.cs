@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): scene objects, behaviours and coroutines, run by the
-// host through Engine.Frame and Engine.Pause in place of the player loop.
+// host through Engine.Frame, Engine.Pause and Engine.Quit in place of the player loop.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -164,6 +164,14 @@ namespace UnityEngine
         {
             foreach (var behaviour in Behaviours)
                 Send(behaviour, "OnApplicationPause", paused);
+        }
+
+        /// <summary>
+        /// Writes the PlayerPrefs to their file, as the player does when the application quits.
+        /// </summary>
+        public static void Quit()
+        {
+            PlayerPrefs.Save();
         }
 
         /// <summary>
