@@ -35,10 +35,8 @@ public class AdmobInterstitialAd : BaseInterstitialAd
         }
 
         IsInitialized = true;
-        // Load runs before State is set to Initialized, so until the SDK answers, State reads
-        // Initialized rather than Loading.
-        Load();
         State = AdState.Initialized;
+        Load();
     }
 
     public override bool IsAvailable()
@@ -128,7 +126,11 @@ public class AdmobInterstitialAd : BaseInterstitialAd
 
         var adUnitId = G.AdsSettings.AndroidAdmobInterstitialsAdId;
 
-        // Each load makes a fresh ad object with its own handlers.
+        // Each load makes a fresh ad object with its own handlers; the one before it is destroyed.
+        if (_interstitialAdObject != null)
+        {
+            _interstitialAdObject.Destroy();
+        }
         _interstitialAdObject = new InterstitialAd(adUnitId);
 
         _interstitialAdObject.OnAdOpening += OnAdOpening;

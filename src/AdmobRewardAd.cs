@@ -68,12 +68,12 @@ public class AdmobRewardAd : BaseRewardAd
         _rewardVideoAdObject.OnAdRewarded += OnAdRewarded;
         _rewardVideoAdObject.OnAdStarted += OnAdStarted;
 
+        State = AdState.Initialized;
         // Skips loading when another instance has already taken the shared unit.
         if (String.IsNullOrEmpty(_globalAdUnitId))
         {
             Load();
         }
-        State = AdState.Initialized;
     }
 
     public override bool IsAvailable()
@@ -228,6 +228,7 @@ public class AdmobRewardAd : BaseRewardAd
 
         if (_isShowing)
         {
+            rewardedAction(false);
             G.EventSystem.Trigger(new OnShowAd()
             {
                 Type = AdsType.AdmobRewardVideo,

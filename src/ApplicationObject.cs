@@ -10,8 +10,7 @@ using System;
 public class ApplicationObject : MonoBehaviour
 {
     /// <summary>
-    /// Static and unlocked: Enqueue and Dequeue are not synchronized, so only callers on the main
-    /// thread are covered.
+    /// Static and locked on itself, as ad SDK callbacks enqueue from other threads.
     /// </summary>
     private static readonly Queue<Action> ExecuteOnMainThreadQueue = new Queue<Action>();
     private object _lock;
@@ -37,15 +36,25 @@ public class ApplicationObject : MonoBehaviour
 
     public void ExecuteOnMainThread(Action action)
     {
-        ExecuteOnMainThreadQueue.Enqueue(action);
+        lock (ExecuteOnMainThreadQueue)
+        {
+            ExecuteOnMainThreadQueue.Enqueue(action);
+        }
     }
 
     private void Update()
     {
         // Actions queued by an action that is running also run in this same frame.
-        while (ExecuteOnMainThreadQueue.Count > 0)
+        while (true)
         {
-            ExecuteOnMainThreadQueue.Dequeue()();
+            Action action;
+            lock (ExecuteOnMainThreadQueue)
+            {
+                if (ExecuteOnMainThreadQueue.Count == 0)
+                    break;
+                action = ExecuteOnMainThreadQueue.Dequeue();
+            }
+            action();
         }
 
         var curReachability = Application.internetReachability;

@@ -88,9 +88,11 @@ public class CustomBannerAd
     public void ChangeAdPosition(BannerAdPositionType positionType)
     {
         DefaultAdPosition = positionType;
-        // Adds one to the count if it is showing, or takes one off if it is not; the change is not
-        // undone later.
-        SetViewStateRef(_isShowing, positionType);
+        // A banner that is showing moves; the reference count is left as it was.
+        if (_isShowing)
+        {
+            Show(positionType);
+        }
     }
 
     public void SetViewStateRef(bool viewState, BannerAdPositionType positionType = BannerAdPositionType.Default, int height = -1)
@@ -230,9 +232,9 @@ public class CustomBannerAd
             Debug.Log(string.Format("ASNDLK2nklsad: width: {0}", Screen.width));
             Debug.Log(string.Format("ASNDLK2nklsad: dpi: {0}", Screen.dpi));
         }
-        // Pixels to density-independent units: 1080 px at 480 dpi gives 1080/3 = 360. Below 80 dpi
-        // the divisor rounds to 0 and this divides by zero.
-        return Screen.width / Mathf.RoundToInt(Screen.dpi / 160f);
+        // Pixels to density-independent units: 1080 px at 480 dpi gives 1080/3 = 360. Below 80 dpi,
+        // or an unknown dpi of 0, the pixels are taken as they are.
+        return Screen.width / Math.Max(1, Mathf.RoundToInt(Screen.dpi / 160f));
     }
 
     private int CalculateBannerHeight()
@@ -242,7 +244,7 @@ public class CustomBannerAd
             Debug.Log(string.Format("ASNDLK2nklsad: dpi: {0}", Screen.dpi));
         }
         // Screen heights in the same units: up to 400 gives 32, up to 800 gives 50, above that 90.
-        var height = Screen.height / Mathf.RoundToInt(Screen.dpi / 160f);
+        var height = Screen.height / Math.Max(1, Mathf.RoundToInt(Screen.dpi / 160f));
         if (height <= 400)
         {
             return 32;
@@ -307,8 +309,8 @@ public class CustomBannerAd
     {
         G.App.ExecuteOnMainThread(() =>
         {
+            // The user came back from the banner's page; the view is still up, so State stays.
             Debug.Log("BannerAd OnAdClosed");
-            State = AdState.Initialized;
         });
     }
 
@@ -356,8 +358,8 @@ public class CustomBannerAd
         }
         _isShowing = true;
 
-        // An old view still showing or loading is destroyed before a new one is made.
-        if (State == AdState.Showing || State == AdState.Loading)
+        // An old view still showing, loading or failed is destroyed before a new one is made.
+        if (State == AdState.Showing || State == AdState.Loading || State == AdState.FailedToLoad)
         {
             _bannerAdObject.Destroy();
             State = AdState.Initialized;

@@ -147,6 +147,7 @@ public class VungleRewardAd : BaseRewardAd
 
         if (_isShowing)
         {
+            rewardedAction(false);
             G.EventSystem.Trigger(new OnShowAd()
             {
                 Type = AdsType.VungleRewardVideo,

@@ -44,6 +44,7 @@ public class AdsTests
         {
             var interstitial = new AdmobInterstitialAd();
             interstitial.Init();
+            Assert.Equal(AdmobInterstitialAd.AdState.Loading, interstitial.State);
             interstitial.Show("no_fill");
             Host.Frames(3);
         }
@@ -115,6 +116,14 @@ public class AdsTests
         Assert.False(ShowReward(failing, "no_fill"));
         Assert.False(shows.Single().IsFilled);
         Assert.Single(rewards);
+
+        // A show asked for while another runs answers false at once.
+        bool? first = null, second = null;
+        G.Ads.StartCoroutine(G.Ads.RewardAd.ProcessShow(r => first = r, "bonus"));
+        G.Ads.StartCoroutine(G.Ads.RewardAd.ProcessShow(r => second = r, "bonus_again"));
+        Host.Until(() => first != null && second != null);
+        Assert.True(first);
+        Assert.False(second);
     }
 
     [Fact]
@@ -147,6 +156,17 @@ public class AdsTests
         banner.ChangeAdPosition(BannerAdPositionType.Top);
         Host.Frames(2);
         Assert.Equal(AdPosition.Top, BannerView.Showing.Single().Position);
+        banner.SetViewStateRef(false);
+        Assert.Empty(BannerView.Showing);
+        banner.SetViewStateRef(true);
+        Host.Frames(2);
+
+        // Back from the banner's page, a move still replaces the view.
+        BannerView.Showing.Single().Tap();
+        Host.Frames(1);
+        banner.ChangeAdPosition(BannerAdPositionType.Bottom);
+        Host.Frames(2);
+        Assert.Equal(AdPosition.Bottom, BannerView.Showing.Single().Position);
 
         Engine.Pause(true);
         Assert.Empty(BannerView.Showing);

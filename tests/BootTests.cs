@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Linq;
+using System.Threading;
 using Newtonsoft.Json;
 using UnityEngine;
 using VoxelBusters.NativePlugins;
@@ -56,6 +57,19 @@ public class BootTests
         }
         Assert.True(ran);
         Assert.Equal(NetworkReachability.NotReachable, changes.Single().State);
+
+        // Ad SDK callbacks enqueue from their own thread while frames run.
+        var count = 0;
+        var sdkThread = new Thread(() =>
+        {
+            for (var i = 0; i < 1000000; ++i)
+                G.App.ExecuteOnMainThread(() => ++count);
+        });
+        sdkThread.Start();
+        while (sdkThread.IsAlive)
+            Engine.Frame();
+        Host.Frames(1);
+        Assert.Equal(1000000, count);
     }
 
     private static IEnumerator Throwing()

@@ -17,13 +17,12 @@ namespace AdColony
     public enum PubServicesPushNotificationType
     {
         /// <summary>
-        /// Alert is 3, equal to Badge | Sound, so (x &amp; Alert) != 0 holds when either bit alone
-        /// is set.
+        /// Badge, Sound and Alert are single bits and may be combined.
         /// </summary>
         None = 0
         , Badge = 1 << 0
         , Sound = 1 << 1
-        , Alert = 3
+        , Alert = 1 << 2
     }
 
     public enum PubServicesStatusType

@@ -111,6 +111,10 @@ namespace GoogleMobileAds.Api
         {
             Play("interstitial", Click);
         }
+
+        public void Destroy()
+        {
+        }
     }
 
     public class RewardBasedVideoAd : Ad
@@ -165,6 +169,14 @@ namespace GoogleMobileAds.Api
         {
             Console.WriteLine("GoogleMobileAds: banner " + Size.Width + "x" + Size.Height + " shown at " + Position);
             Showing.Add(this);
+        }
+
+        /// <summary>
+        /// The user taps the banner, sees its page and comes back.
+        /// </summary>
+        public void Tap()
+        {
+            Play("banner page", Click);
         }
 
         public void Destroy()
