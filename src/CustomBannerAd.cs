@@ -330,7 +330,7 @@ public class CustomBannerAd
     private void Show(BannerAdPositionType positionType = BannerAdPositionType.Default, int height = -1)
     {
         // Nothing is shown while any native ads from FbNativeAd are loaded.
-        if ((G.Ads).FbNativeAd.LoadedAdCount > 0)
+        if (G.Ads.FbNativeAd.LoadedAdCount > 0)
         {
             return;
         }

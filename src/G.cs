@@ -86,7 +86,7 @@ public static class G
             if(BuildSettings.PublisherType != PublisherType.Linevungle)
                 TapjoyManager.Init();
 
-            if (global::BuildSettings.Build == BuildType.Test)
+            if (BuildSettings.Build == BuildType.Test)
             {
                 if (Application.isEditor == false)
                 {
