@@ -93,7 +93,7 @@ public class AdmobInterstitialAd : BaseInterstitialAd
         });
     }
 
-    private void OnadFailedToLoad(object sender, AdFailedToLoadEventArgs adFailedToLoadEventArgs)
+    private void OnAdFailedToLoad(object sender, AdFailedToLoadEventArgs adFailedToLoadEventArgs)
     {
         G.App.ExecuteOnMainThread(() =>
         {
@@ -135,7 +135,7 @@ public class AdmobInterstitialAd : BaseInterstitialAd
 
         _interstitialAdObject.OnAdOpening += OnAdOpening;
         _interstitialAdObject.OnAdClosed += OnAdClosed;
-        _interstitialAdObject.OnAdFailedToLoad += OnadFailedToLoad;
+        _interstitialAdObject.OnAdFailedToLoad += OnAdFailedToLoad;
         _interstitialAdObject.OnAdLeavingApplication += OnAdLeavingApplication;
         _interstitialAdObject.OnAdLoaded += OnAdLoaded;
 

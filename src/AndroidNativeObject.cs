@@ -30,12 +30,12 @@ public class AndroidNativeObject : MonoBehaviour
             // The Java calls are queued to run from ApplicationObject.Update on the main thread.
             G.App.ExecuteOnMainThread(() =>
             {
-                using (var csharp = new AndroidJavaClass("com.pelnono.skeleton.androidnativelibrary.InstallReferrerReceiver"))
+                using (var referrerReceiver = new AndroidJavaClass("com.pelnono.skeleton.androidnativelibrary.InstallReferrerReceiver"))
                 using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
                 {
                     var context = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-                    csharp.CallStatic("setContext", context);
-                    csharp.CallStatic("getReferrerString", this.gameObject.name, "ReceiveInstallReferrerString");
+                    referrerReceiver.CallStatic("setContext", context);
+                    referrerReceiver.CallStatic("getReferrerString", this.gameObject.name, "ReceiveInstallReferrerString");
                 }
             });
 
